@@ -1,0 +1,8 @@
+using System.CodeDom.Compiler;
+
+namespace BruTile.RegistrationService {
+
+    /// <remarks/>
+    [GeneratedCode("System.Web.Services", "4.8.4161.0")]
+    public delegate void GetServiceCompletedEventHandler(object sender, GetServiceCompletedEventArgs e);
+}
