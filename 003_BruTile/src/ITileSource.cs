@@ -1,0 +1,8 @@
+namespace BruTile
+{
+    public interface ITileSource : ITileProvider
+    {
+        ITileSchema Schema { get; }
+        string Name { get; }
+    }
+}

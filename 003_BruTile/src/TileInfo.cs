@@ -1,0 +1,7 @@
+namespace BruTile
+{
+    public class TileInfo
+    {
+        public TileIndex Index { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace BruTile.Web
+{
+    public interface IRequest
+    {
+        Uri GetUri(TileInfo info);
+    }
+}
