@@ -125,44 +125,48 @@ namespace Stubs
         {
             XNamespace ns = version13 ? "http://www.opengis.net/wms" : "";
             var crs = version13 ? "CRS" : "SRS";
-            XElement Resource(string href) => new XElement(ns + "OnlineResource", new XAttribute(Xlink + "href", href));
+            XElement Element(string name, params object[] content) => new XElement(ns + name, content);
+            XElement Resource(string href) => Element("OnlineResource", new XAttribute(Xlink + "href", href));
             // Codes and bounding boxes stand on the root layer only: the named layers inherit them.
-            return new XElement(ns + (version13 ? "WMS_Capabilities" : "WMT_MS_Capabilities"),
+            return Element((version13 ? "WMS_Capabilities" : "WMT_MS_Capabilities"),
                 new XAttribute("version", version13 ? "1.3.0" : "1.1.1"),
                 new XAttribute(XNamespace.Xmlns + "xlink", Xlink),
-                new XElement(ns + "Service", new XElement(ns + "Name", "WMS"), new XElement(ns + "Title", "Stand-in map server")),
-                new XElement(ns + "Capability",
-                    new XElement(ns + "Request", new XElement(ns + "GetMap", new XElement(ns + "Format", "image/png"),
-                        new XElement(ns + "DCPType", new XElement(ns + "HTTP", new XElement(ns + "Get", Resource(self)))))),
-                    new XElement(ns + "Layer", new XElement(ns + "Title", "Layers"),
-                        Boxes.Keys.Select(code => new XElement(ns + crs, code)),
-                        Boxes.Select(box => new XElement(ns + "BoundingBox", new XAttribute(crs, box.Key),
+                Element("Service", Element("Name", "WMS"), Element("Title", "Stand-in map server")),
+                Element("Capability",
+                    Element("Request", Element("GetMap", Element("Format", "image/png"),
+                        Element("DCPType", Element("HTTP", Element("Get", Resource(self)))))),
+                    Element("Layer", Element("Title", "Layers"),
+                        Boxes.Keys.Select(code => Element(crs, code)),
+                        Boxes.Select(box => Element("BoundingBox", new XAttribute(crs, box.Key),
                             new XAttribute("minx", box.Value[0]), new XAttribute("miny", box.Value[1]),
                             new XAttribute("maxx", box.Value[2]), new XAttribute("maxy", box.Value[3]))),
-                        Layers.Select(name => new XElement(ns + "Layer", new XElement(ns + "Name", name), new XElement(ns + "Title", name),
-                            new XElement(ns + "Style", new XElement(ns + "Name", "default"), new XElement(ns + "Title", "default"),
-                                new XElement(ns + "LegendURL", new XElement(ns + "Format", "image/png"),
+                        Layers.Select(name => Element("Layer", Element("Name", name), Element("Title", name),
+                            Element("Style", Element("Name", "default"), Element("Title", "default"),
+                                Element("LegendURL", Element("Format", "image/png"),
                                     Resource(self + "?SERVICE=WMS&REQUEST=GetLegendGraphic&FORMAT=image/png&LAYER=" + Uri.EscapeDataString(name)))))))));
         }
 
+        private static XElement WmtsElement(string name, params object[] content) => new XElement(Wmts + name, content);
+        private static XElement OwsElement(string name, params object[] content) => new XElement(Ows + name, content);
+
         private static XElement WmtsCapabilities(string root)
         {
-            return new XElement(Wmts + "Capabilities", new XAttribute("version", "1.0.0"), new XAttribute(XNamespace.Xmlns + "ows", Ows),
-                new XElement(Wmts + "Contents",
-                    new XElement(Wmts + "Layer", new XElement(Ows + "Title", "topowebb"), new XElement(Ows + "Identifier", "topowebb"),
-                        new XElement(Wmts + "Style", new XAttribute("isDefault", "true"), new XElement(Ows + "Identifier", "default")),
-                        new XElement(Wmts + "Format", "image/png"),
-                        MatrixSets.Select(set => new XElement(Wmts + "TileMatrixSetLink", new XElement(Wmts + "TileMatrixSet", set.Item1))),
-                        new XElement(Wmts + "ResourceURL", new XAttribute("format", "image/png"), new XAttribute("resourceType", "tile"),
+            return WmtsElement("Capabilities", new XAttribute("version", "1.0.0"), new XAttribute(XNamespace.Xmlns + "ows", Ows),
+                WmtsElement("Contents",
+                    WmtsElement("Layer", OwsElement("Title", "topowebb"), OwsElement("Identifier", "topowebb"),
+                        WmtsElement("Style", new XAttribute("isDefault", "true"), OwsElement("Identifier", "default")),
+                        WmtsElement("Format", "image/png"),
+                        MatrixSets.Select(set => WmtsElement("TileMatrixSetLink", WmtsElement("TileMatrixSet", set.Item1))),
+                        WmtsElement("ResourceURL", new XAttribute("format", "image/png"), new XAttribute("resourceType", "tile"),
                             new XAttribute("template", root + "/wmts?SERVICE=WMTS&REQUEST=GetTile&LAYER=topowebb&TILEMATRIXSET={TileMatrixSet}&TILEMATRIX={TileMatrix}&TILEROW={TileRow}&TILECOL={TileCol}"))),
-                    MatrixSets.Select(set => new XElement(Wmts + "TileMatrixSet", new XElement(Ows + "Identifier", set.Item1),
-                        new XElement(Ows + "SupportedCRS", "urn:ogc:def:crs:EPSG::" + set.Item1),
-                        Enumerable.Range(0, 4).Select(level => new XElement(Wmts + "TileMatrix",
-                            new XElement(Ows + "Identifier", level),
-                            new XElement(Wmts + "ScaleDenominator", set.Item4 / (1 << level) / 0.00028),
-                            new XElement(Wmts + "TopLeftCorner", string.Format(CultureInfo.InvariantCulture, "{0} {1}", set.Item2, set.Item3)),
-                            new XElement(Wmts + "TileWidth", 256), new XElement(Wmts + "TileHeight", 256),
-                            new XElement(Wmts + "MatrixWidth", 1 << level), new XElement(Wmts + "MatrixHeight", 1 << level)))))));
+                    MatrixSets.Select(set => WmtsElement("TileMatrixSet", OwsElement("Identifier", set.Item1),
+                        OwsElement("SupportedCRS", "urn:ogc:def:crs:EPSG::" + set.Item1),
+                        Enumerable.Range(0, 4).Select(level => WmtsElement("TileMatrix",
+                            OwsElement("Identifier", level),
+                            WmtsElement("ScaleDenominator", set.Item4 / (1 << level) / 0.00028),
+                            WmtsElement("TopLeftCorner", string.Format(CultureInfo.InvariantCulture, "{0} {1}", set.Item2, set.Item3)),
+                            WmtsElement("TileWidth", 256), WmtsElement("TileHeight", 256),
+                            WmtsElement("MatrixWidth", 1 << level), WmtsElement("MatrixHeight", 1 << level)))))));
         }
 
         private static byte[] Png(int width, int height, bool transparent)

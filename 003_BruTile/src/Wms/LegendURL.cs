@@ -1,0 +1,7 @@
+namespace BruTile.Wms
+{
+    public class LegendURL
+    {
+        public OnlineResource OnlineResource { get; set; }
+    }
+}

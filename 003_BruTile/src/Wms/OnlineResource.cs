@@ -1,0 +1,7 @@
+namespace BruTile.Wms
+{
+    public class OnlineResource
+    {
+        public string Href { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace BruTile.Wms
+{
+    public class WmsVersion
+    {
+        public WmsVersion(string versionString)
+        {
+            VersionString = versionString;
+        }
+
+        public string VersionString { get; }
+    }
+}

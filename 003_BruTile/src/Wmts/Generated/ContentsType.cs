@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+namespace BruTile.Wmts.Generated
+{
+    [XmlType(Namespace = "http://www.opengis.net/wmts/1.0")]
+    public class ContentsType
+    {
+        [XmlElement("Layer")]
+        public LayerType[] Layer;
+
+        [XmlElement("TileMatrixSet")]
+        public TileMatrixSet[] TileMatrixSet;
+    }
+}
