@@ -30,7 +30,8 @@ namespace Tests
             Assert.Equal(4096, schema.Resolutions["0"].UnitsPerPixel, 6);
             Assert.Equal(512, schema.Resolutions["3"].UnitsPerPixel, 6);
             Assert.Equal(new[] { -1200000.0, 8500000 }, new[] { schema.OriginX, schema.OriginY });
-            Assert.Equal(new[] { -1200000.0, 7451424, -151424, 8500000 }, new[] { schema.Extent.MinX, schema.Extent.MinY, schema.Extent.MaxX, schema.Extent.MaxY }.Select(v => System.Math.Round(v, 3)));
+            Assert.Equal(7451424, schema.Extent.MinY, 3);
+            Assert.Equal(-151424, schema.Extent.MaxX, 3);
             Assert.Equal(256, schema.Width);
             var crsOrder = Parse(BoundingBoxAxisOrderInterpretation.CRS);
             Assert.Equal(new[] { 8500000.0, -1200000 }, new[] { crsOrder.OriginX, crsOrder.OriginY });

@@ -1,7 +1,5 @@
-// Stand-in for the public WMS and WMTS map services that the tile sources in
-// 002_HeurekaTileSources ask (they can't be reached from here). It serves the layers listed in
-// layers.txt on http://127.0.0.1:port/, on any path: WMS 1.1.1 and 1.3.0 and WMTS 1.0.0
-// capabilities, GetMap images, legends and tiles, drawn on the spot.
+// Stand-in for the public WMS and WMTS map services that the tile sources ask, which can't be
+// reached from here: capabilities, maps, legends and tiles of the layers in layers.txt.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -83,9 +83,9 @@ namespace BruTile.Wms
         /// <summary>
         /// Parallel to the layer names; a layer without a style has an empty Style.
         /// </summary>
-        public IList<Style> Styles { get; private set; } = new List<Style>();
-        public IList<string> StyleNames { get; private set; } = new List<string>();
-        public IList<string> LayerTitles { get; private set; } = new List<string>();
+        public IList<Style> Styles { get; private set; }
+        public IList<string> StyleNames { get; private set; }
+        public IList<string> LayerTitles { get; private set; }
         public IDictionary<string, string> CustomParameters { get; } = new Dictionary<string, string>();
         public IList<object> Images { get; set; }
         public int NumberOfOverlapPixels { get; }

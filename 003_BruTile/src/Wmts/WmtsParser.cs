@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -58,6 +59,28 @@ namespace BruTile.Wmts
         private static string Code(string crs)
         {
             return crs.Substring(crs.LastIndexOf(':') + 1);
+        }
+
+        /// <summary>
+        /// Fills a WMTS tile ResourceURL template for each tile.
+        /// </summary>
+        private class WmtsRequest : IRequest
+        {
+            private readonly string _template;
+            private readonly string _tileMatrixSet;
+
+            public WmtsRequest(string template, string tileMatrixSet)
+            {
+                _template = template;
+                _tileMatrixSet = tileMatrixSet;
+            }
+
+            public Uri GetUri(TileInfo info)
+            {
+                return new Uri(_template.Replace("{TileMatrixSet}", _tileMatrixSet).Replace("{TileMatrix}", info.Index.Level)
+                    .Replace("{TileRow}", info.Index.Row.ToString(CultureInfo.InvariantCulture))
+                    .Replace("{TileCol}", info.Index.Col.ToString(CultureInfo.InvariantCulture)));
+            }
         }
     }
 }
