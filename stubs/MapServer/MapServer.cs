@@ -92,7 +92,8 @@ namespace Stubs
 
             var self = context.Request.Url.GetLeftPart(UriPartial.Path);
             var response = context.Response;
-            switch (Get("REQUEST").ToUpperInvariant())
+            var request = Get("REQUEST").ToUpperInvariant();
+            switch (request)
             {
                 case "GETCAPABILITIES":
                     var capabilities = Get("SERVICE").ToUpperInvariant() == "WMTS"
@@ -109,7 +110,7 @@ namespace Stubs
                     break;
                 case "GETLEGENDGRAPHIC":
                 case "GETTILE":
-                    var size = Get("REQUEST").ToUpperInvariant() == "GETTILE" ? 256 : 20;
+                    var size = request == "GETTILE" ? 256 : 20;
                     response.StatusCode = Layers.Contains(Get("LAYER")) ? 200 : 404;
                     Send(response, "image/png", response.StatusCode == 404 ? new byte[0] : Png(size, size, false));
                     break;
