@@ -78,6 +78,7 @@ namespace Tests
         public void MissingCoordinateSystemOrLayerGivesEmptySourceWithMessage()
         {
             var wrongCrs = Assert.IsType<EmptyTileSource>(LantmaterietWmsTileSourceFactory.CreateSverigekartan("EPSG:4326"));
+            Assert.IsType<EmptyTileSource>(NaturvardsVerketTileSourceFactory.CreateNatura2000TileSource("EPSG:4326"));
             var layerNames = new[] { "orto", "none" };
             var schema = new WmsSchemaFromCapabilities(new Uri(LantmaterietWmsTileSourceFactory.Lmv_Ortofoto_TELDEVEX_GetCapabilties_Url), layerNames, 1, 4096, "EPSG:3006");
             var wrongLayer = Assert.IsType<EmptyTileSource>(HeurekaTileSourceFactory.TileSource(schema, layerNames));

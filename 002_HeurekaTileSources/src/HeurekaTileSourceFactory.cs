@@ -86,17 +86,17 @@ namespace HeurekaTileSources
                         var byteArray = RequestHelper.FetchImage(new Uri(legendUrl));
                         // A null fetch result is skipped and is not counted as a failure.
                         if (byteArray == null) continue;
-                        using (var ms = new MemoryStream(byteArray))
-                        {
-                            ms.Flush();
-                            Bitmap bmp = new Bitmap(ms);
-                            var title = schema.LayerTitles[i];
-                            images.Add(bmp);
-                        }
+                        // The stream is left open: GDI+ reads from it for as long as the bitmap lives.
+                        var ms = new MemoryStream(byteArray);
+                        ms.Flush();
+                        Bitmap bmp = new Bitmap(ms);
+                        var title = schema.LayerTitles[i];
+                        images.Add(bmp);
                     }
                     catch
                     {
-                        // Any exception drops the whole list, even images already loaded.
+                        // Any exception drops the whole list and disposes the images already loaded.
+                        foreach (Bitmap image in images) image.Dispose();
                         return null; //Any failing images cause no legend at all
                     }
                 }

@@ -16,14 +16,13 @@ namespace HeurekaTileSources
         public static string NV_ForbudMarkavvattning_GetCapabilties_Url = "http://gis-services.metria.se/arcgis/rest/services/nv/InspireNV_AM/MapServer/exts/InspireView/service?service=WMS&REQUEST=GETCAPABILITIES";
 
         /// <summary>
-        /// Passes DefaultAuthorityCode as crs, so the authorityCode argument has no effect here.
         /// Legend images are loaded because the third argument is true.
         /// </summary>
         public static ITileSource CreateNatura2000TileSource(string authorityCode = DefaultAuthorityCode)
         {
             var uri = new Uri(NV_Natura2000_GetCapabilties_Url);
             List<string> layerNames = new List<string> { "PS.N2K.Habitatdirektivet", "PS.N2K.Fageldirektivet" };
-            return HeurekaTileSourceFactory.TileSource(new WmsSchemaFromCapabilities(uri, layerNames, scale:10, maxPixels:20000, crs: DefaultAuthorityCode, numberOfOverlapPixels: 512, version13: true), layerNames, true);
+            return HeurekaTileSourceFactory.TileSource(new WmsSchemaFromCapabilities(uri, layerNames, scale:10, maxPixels:20000, crs: authorityCode, numberOfOverlapPixels: 512, version13: true), layerNames, true);
         }
         /// <summary>
         /// Positional arguments are scale 0.1, maxPixels 20000, crs, overlap 512 pixels and
