@@ -19,12 +19,12 @@ namespace BruTile
 
         public bool IsValid => Bitmap != null;
 
-        public TileBitmap(Stream _stream)
+        public TileBitmap(Stream stream)
         {
-            Stream = _stream;
+            Stream = stream;
             // GDI+ needs the source stream to stay open for the bitmap's whole lifetime, so the
             // stream is kept and disposed together with the bitmap.
-            Bitmap = (Bitmap) Image.FromStream(_stream, false, false);
+            Bitmap = (Bitmap) Image.FromStream(stream, false, false);
         }
 
         public TileBitmap(Bitmap bitmap)

@@ -46,7 +46,7 @@ namespace HeurekaTileSources
                 using (var reader = new StreamReader(stream))
                 {
                     // The result is unused; only whether deserialization throws matters.
-                    var capabilities = (Capabilities)serializer.Deserialize(reader);
+                    serializer.Deserialize(reader);
                 }
                 return true;
             }

@@ -88,9 +88,7 @@ namespace HeurekaTileSources
                         if (byteArray == null) continue;
                         // The stream is left open: GDI+ reads from it for as long as the bitmap lives.
                         var ms = new MemoryStream(byteArray);
-                        ms.Flush();
                         Bitmap bmp = new Bitmap(ms);
-                        var title = schema.LayerTitles[i];
                         images.Add(bmp);
                     }
                     catch

@@ -16,7 +16,7 @@ namespace HeurekaTileSources
         {
             // Without a key no request is made; an EmptyTileSource with a message is returned.
             if (string.IsNullOrWhiteSpace(apiKey)) return new EmptyTileSource { Message = "Api key required for Lantmateriet topowebb" };
-            ITileSource tileSourceFactory = null;
+            ITileSource topowebbTileSource = null;
             // Blocks on the asynchronous request through Result, so a network failure comes out
             // wrapped in an AggregateException.
             using (var stream = WebRequest.Create(GetCapabilitiesUrl(apiKey)).GetResponseAsync().Result.GetResponseStream())
@@ -26,12 +26,12 @@ namespace HeurekaTileSources
                 {
                     // If several parsed sources are named "topowebb", the last one wins.
                     if (tileSource.Name.Equals("topowebb", System.StringComparison.CurrentCultureIgnoreCase))
-                        tileSourceFactory = tileSource;
+                        topowebbTileSource = tileSource;
                 }
             }
             // No matching source, for example when the chosen authority code is not among the
             // service's matrix sets, gives an EmptyTileSource.
-            return tileSourceFactory ?? new EmptyTileSource { Message = "Coordinate system not supported" };
+            return topowebbTileSource ?? new EmptyTileSource { Message = "Coordinate system not supported" };
         }
 
         public static string GetCapabilitiesUrl(string apiKey)
